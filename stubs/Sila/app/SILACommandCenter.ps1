@@ -1,0 +1,1 @@
+# Stand-in for the SILA app script: the launcher only checks that it exists.
